@@ -14,6 +14,7 @@ namespace BackendLibrary.CacheFolder
     /// </summary>
     public abstract class Cache
     {
+        // The IV in front of each file is one AES block long.
         const int IvLength = 16;
 
         protected static readonly IsolatedStorageFile IsolatedStorage = IsolatedStorageFile.GetUserStoreForApplication();
