@@ -36,8 +36,7 @@ namespace BackendLibrary.CacheFolder
 		{
             try
             {
-                LpPushMessage message = CryptoLoadObject(PushCacheFileNamePrefix + hash, typeof(LpPushMessage)) as LpPushMessage;
-                return message;
+                return CryptoLoadObject(PushCacheFileNamePrefix + hash, typeof(LpPushMessage)) as LpPushMessage;
             }
             catch
             {
